@@ -1,0 +1,45 @@
+using System;
+
+namespace FentaNia.Exceptions
+{
+    /// <summary>
+    /// Carries a validation message to show to the user.
+    /// </summary>
+    public class MsgValidacaoException : SisBaseException
+    {
+
+        /// <summary>
+        /// The base constructor already sets the default text and background colours, so the last
+        /// two assignments leave them as they were.
+        /// </summary>
+        public MsgValidacaoException(string titulo, string msg, int tipo)
+            : base(titulo, msg, tipo)
+        {
+            this.titulo = titulo;
+            this.msg = msg;
+            this.tipo = tipo;
+            this.corTexto = corTexto;
+            this.corFundo = corFundo;
+
+        }
+
+
+
+        public MsgValidacaoException(string titulo, string msg)
+            : base(titulo, msg)
+        {
+
+            this.titulo = titulo;
+            this.msg = msg;
+        }
+
+
+        public MsgValidacaoException(string titulo, string msg, Exception inner)
+            : base(titulo, msg, inner)
+        {
+            this.titulo = titulo;
+            this.msg = msg;
+        }
+
+    }
+}
