@@ -5,6 +5,7 @@ using SQLite.Net.Async;
 using SQLite.Net.Interop;
 using FentaNia;
 using FentaNia.Interfaces;
+using SiClientServ.MyModels.InicioApp;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -69,10 +70,9 @@ namespace CydaVan.Helpers
         }
 
         /// <summary>
-        /// Being async void, this returns to the caller at the first await, before the tables are
-        /// dropped, and callers cannot await it or catch its exceptions.
+        /// Drops every local table; await it before opening the store again.
         /// </summary>
-        public static async void LimparTabelasLocais(SQLiteAsyncConnection conn = null)
+        public static async Task LimparTabelasLocais(SQLiteAsyncConnection conn = null)
         {
             if (conn == null)
             {
@@ -137,11 +137,13 @@ namespace CydaVan.Helpers
             var conn = await UtilLocal.GetConnAsync();
             ObjetosLocal o = null;
             o = await conn.Table<ObjetosLocal>().Where(it => it.id == " AcessoServidorDadoCurrent").FirstOrDefaultAsync();
-            // Only an existing row gets the new JSON; this method never inserts a row for this id.
-            if (o != null)
+            // The row is inserted the first time the access is set.
+            if (o == null)
             {
-                o.objeto = JsonConvert.SerializeObject(config);
+                await conn.InsertAsync(new ObjetosLocal { id = " AcessoServidorDadoCurrent", objeto = JsonConvert.SerializeObject(config) });
+                return;
             }
+            o.objeto = JsonConvert.SerializeObject(config);
             await conn.UpdateAsync(o);
 
         }
@@ -151,7 +153,14 @@ namespace CydaVan.Helpers
         /// </summary>
         public static async Task<Int32> GetPDV(string nomeServidor)
         {
-            return 2;
+            var conn = await UtilLocal.GetConnAsync();
+            // Stored as the JSON of the point of sale, like ecfCurrent; 0 when none is stored.
+            ObjetosLocal o = await conn.Table<ObjetosLocal>().Where(it => it.nomeServidor == nomeServidor && it.id == ConstantesLocais.pontoVendaCurrent).FirstOrDefaultAsync();
+            if (o != null && !string.IsNullOrEmpty(o.objeto))
+            {
+                return JsonConvert.DeserializeObject<PontoVendaDado>(o.objeto).id;
+            }
+            return 0;
         }
     }
 }

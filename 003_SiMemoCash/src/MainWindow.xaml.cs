@@ -12,6 +12,7 @@ using CydaVan.LocalModels;
 using SiDadosServ;
 using SiDadosServ.Services;
 using SiMemoCash.Properties;
+using FentaNia;
 using FentaNia.Exceptions;
 
 namespace SiMemoCash
@@ -79,7 +80,31 @@ public partial class MainWindow : Window
 
 	private void TempoParado_Tick(object sender, EventArgs e)
 	{
-		SincProd(1);
+		AvisarFalha(SincProd(1));
+	}
+
+	/// <summary>
+	/// A sync started on its own (button or timer) that fails frees the window for the next one
+	/// and shows why, as SincronizarTudo does.
+	/// </summary>
+	private async void AvisarFalha(Task sinc)
+	{
+		try
+		{
+			await sinc;
+		}
+		catch (MsgValidacaoException exValidacao)
+		{
+			ocupado = false;
+			skip = 0;
+			txtMsg.Text = exValidacao.msg;
+		}
+		catch (Exception)
+		{
+			ocupado = false;
+			skip = 0;
+			txtMsg.Text = Constantes.MSG_ERRO_LOAD;
+		}
 	}
 
 	private void button_Click(object sender, RoutedEventArgs e)
@@ -104,17 +129,17 @@ public partial class MainWindow : Window
 
 	private async void button1_Click(object sender, RoutedEventArgs e)
 	{
-		SincProd(3, avisar: true);
+		AvisarFalha(SincProd(3, avisar: true));
 	}
 
 	private void button3_Click(object sender, RoutedEventArgs e)
 	{
-		SincCmposicao(3, avisar: true);
+		AvisarFalha(SincCmposicao(3, avisar: true));
 	}
 
 	private void button2_Click(object sender, RoutedEventArgs e)
 	{
-		SincVend(3, avisar: true);
+		AvisarFalha(SincVend(3, avisar: true));
 	}
 
 	private void button4_Click(object sender, RoutedEventArgs e)
@@ -154,6 +179,7 @@ public partial class MainWindow : Window
 		finally
 		{
 			ocupado = false;
+			skip = 0;
 		}
 	}
 
@@ -239,8 +265,8 @@ public partial class MainWindow : Window
 				}
 			}
 			// skip counts pages, not rows: it is passed with take (200) and goes up by one per
-			// page. The loop stops at the first empty page, so an exception from the service
-			// leaves skip non-zero and ocupado set until SincronizarTudo's finally clears it.
+			// page. The loop stops at the first empty page; when the service throws, the caller
+			// (SincronizarTudo or AvisarFalha) clears skip and ocupado.
 			skip++;
 			ja = lServer?.Any() ?? false;
 		}

@@ -17,7 +17,7 @@ namespace SiDadosServ.Helpers
         /// <summary>
         /// Creates the shared client lazily on first call and then always returns that instance; a
         /// later change to the configured server address is not picked up while the client is not
-        /// null.
+        /// null. An empty or bad address throws UriFormatException and leaves no client behind.
         /// </summary>
         public static HttpClient GetClient()
         {
@@ -29,10 +29,7 @@ namespace SiDadosServ.Helpers
                     nomeServidor = ConfigAcessoDados.ConfigPrincLocalCurrent.enderecoServidor;
                 }
 
-                client = new HttpClient();
-                // An empty address throws UriFormatException here, and the client field has
-                // already been assigned, so the next call returns a client with no base address.
-                client.BaseAddress = new Uri(nomeServidor);
+                client = new HttpClient { BaseAddress = new Uri(nomeServidor) };
             }
 
             return client;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using SiClientServ.MyModels;
-using SiClientServ.MyModels.ImpressoraNaoFiscal;
 using SiClientServ.MyModels.InicioApp;
 using SiClientServ.MyModels.PreVendaOrcamento;
 using SiClientServ.MyModels.PreVendas;
@@ -14,7 +13,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using static SiClientServ.MyModels.InicioApp.MovimentoCaixaDado;
 
 namespace SiDadosServ.Services
 {

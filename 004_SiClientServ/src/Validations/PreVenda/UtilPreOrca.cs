@@ -96,8 +96,6 @@ namespace SiClientServ.Validations.PreVenda
                 _pre.parcelas = 1;
             }
 
-            _pre.subTot++;
-
             return msg;
         }
     }

@@ -1,0 +1,7 @@
+namespace SiClientServ.MyModels.InicioApp
+{
+    public class ECFDado
+    {
+        public int id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SiClientServ.MyModels.InicioApp
+{
+    public class ParametrosGeraisDado
+    {
+        public int id { get; set; }
+    }
+}

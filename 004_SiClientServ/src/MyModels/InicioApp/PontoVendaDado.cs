@@ -1,0 +1,7 @@
+namespace SiClientServ.MyModels.InicioApp
+{
+    public class PontoVendaDado
+    {
+        public int id { get; set; }
+    }
+}
