@@ -35,9 +35,9 @@ namespace SiMemoCash
 
         /// <summary>
         /// Runs one step while ocupado, so a second Enter or click waits for the server; its
-        /// failure is shown in txtMsg.
+        /// failure is shown in txtMsg. A step of the memo itself needs its table first.
         /// </summary>
-        private async Task Executar(Func<Task> acao, string msgErro)
+        private async Task Executar(Func<Task> acao, string msgErro, bool exigeMesa = false)
         {
             if (info.ocupado)
             {
@@ -51,7 +51,14 @@ namespace SiMemoCash
                 {
                     conn = await UtilLocal.GetConnAsync();
                 }
-                await acao();
+                if (exigeMesa && info.mesa == null)
+                {
+                    txtMsg.Text = Constantes.MSG_INFORME_MESA;
+                }
+                else
+                {
+                    await acao();
+                }
             }
             catch (MsgValidacaoException exValidacao)
             {
@@ -104,11 +111,6 @@ namespace SiMemoCash
             }
             await Executar(async () =>
             {
-                if (info.mesa == null)
-                {
-                    txtMsg.Text = Constantes.MSG_INFORME_MESA;
-                    return;
-                }
                 string codigo = txtAtendente.Text.Trim();
                 info.listaEntradas.RemoveAll(it => it.chave == "vendedor");
                 if (!string.IsNullOrEmpty(codigo))
@@ -128,7 +130,7 @@ namespace SiMemoCash
                     return;
                 }
                 txtProduto.Focus();
-            }, Constantes.MSG_ERRO_LOAD);
+            }, Constantes.MSG_ERRO_LOAD, true);
         }
 
         private void txtProduto_KeyDown(object sender, KeyEventArgs e)
@@ -148,11 +150,6 @@ namespace SiMemoCash
             }
             await Executar(async () =>
             {
-                if (info.mesa == null)
-                {
-                    txtMsg.Text = Constantes.MSG_INFORME_MESA;
-                    return;
-                }
                 string codigo = txtProduto.Text.Trim();
                 ProdutosLocal prod = await conn.Table<ProdutosLocal>().Where(it => it.nomeServidor == nomeServidor && it.codigo == codigo).FirstOrDefaultAsync();
                 if (prod == null)
@@ -169,7 +166,7 @@ namespace SiMemoCash
                 txtProduto.Text = "";
                 txtQuant.Text = "1";
                 txtProduto.Focus();
-            }, Constantes.MSG_ERRO_LOAD);
+            }, Constantes.MSG_ERRO_LOAD, true);
         }
 
         /// <summary>
@@ -204,11 +201,6 @@ namespace SiMemoCash
         {
             await Executar(async () =>
             {
-                if (info.mesa == null)
-                {
-                    txtMsg.Text = Constantes.MSG_INFORME_MESA;
-                    return;
-                }
                 if ((bool)Properties.Settings.Default["atendenteObrigatorio"] && !info.listaEntradas.Any(it => it.chave == "vendedor"))
                 {
                     txtMsg.Text = Constantes.MSG_SELECIONE_USUARIO;
@@ -223,7 +215,7 @@ namespace SiMemoCash
                 txtAtendente.Text = "";
                 txtMsg.Text = Constantes.MSG_SALVO_SUCESSO;
                 txtMesa.Focus();
-            }, Constantes.MSG_ERRO_SAVE);
+            }, Constantes.MSG_ERRO_SAVE, true);
         }
 
         private async void btnImprimir_Click(object sender, RoutedEventArgs e)
