@@ -93,17 +93,11 @@ public partial class MainWindow : Window
 		{
 			await sinc;
 		}
-		catch (MsgValidacaoException exValidacao)
+		catch (Exception ex)
 		{
 			ocupado = false;
 			skip = 0;
-			txtMsg.Text = exValidacao.msg;
-		}
-		catch (Exception)
-		{
-			ocupado = false;
-			skip = 0;
-			txtMsg.Text = Constantes.MSG_ERRO_LOAD;
+			txtMsg.Text = (ex as MsgValidacaoException)?.msg ?? Constantes.MSG_ERRO_LOAD;
 		}
 	}
 
