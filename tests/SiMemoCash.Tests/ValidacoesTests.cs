@@ -92,6 +92,8 @@ namespace SiMemoCash.Tests
             item.tot = 1000000000m;
             Assert.StartsWith("Valor informado maior que o permitido\nValor: ", UtilPreVenda.ValidarItemPreOrcaDado(item));
             Assert.Equal(4, UtilPreVenda.ValidarItemPreOrcaDado(new ItemPreOrcaDado { tot = 1 }).Split('\n', StringSplitOptions.RemoveEmptyEntries).Length);
+            Assert.Equal("Valor unitário não pode ser menor ou igual a zero\nQuantidade não pode ser menor ou igual a zero\n",
+                UtilPreVenda.ValidarItemPreOrcaDado(new ItemPreOrcaDado { codigo = "1", descricao = "Pão", vUnit = -6, quant = -2, tot = 12 }));
         }
 
         [Fact]

@@ -55,10 +55,10 @@ namespace SiClientServ.Validations.PreVenda
             if (string.IsNullOrEmpty(itensPreVenda.descricao))
                 msg += "Item sem descrição e produto\n";
 
-            if (itensPreVenda.vUnit == decimal.Zero)
+            if (itensPreVenda.vUnit <= decimal.Zero)
                 msg += "Valor unitário não pode ser menor ou igual a zero\n";
 
-            if (itensPreVenda.quant == decimal.Zero)
+            if (itensPreVenda.quant <= decimal.Zero)
                 msg += "Quantidade não pode ser menor ou igual a zero\n";
 
             // This checks the net total after adjustments. An item with price and quantity set
