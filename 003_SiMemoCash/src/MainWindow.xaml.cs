@@ -143,8 +143,8 @@ public partial class MainWindow : Window
 
 	public async void SincronizarTudo()
 	{
-		// Returning while busy leaves ocupado unchanged, although the finally below still runs and
-		// sets ocupado to false.
+		// Returning while busy leaves ocupado to the sync that set it; this return comes before the
+		// try, so the finally below does not run.
 		if (ocupado)
 		{
 			return;

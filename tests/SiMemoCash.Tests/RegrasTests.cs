@@ -93,6 +93,15 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
+        public async Task DadoVerificadoVaiInteiro()
+        {
+            var gravador = new Gravador();
+            UtilDadosServ.client = new HttpClient(gravador) { BaseAddress = new Uri(servidor.Endereco) };
+            Assert.True(await CadCliService.GetVerificarDado(2, "ana+loja@exemplo.com"));
+            Assert.Equal("GET /api/CadCli/VerificarDado?verificacao=2&dado=ana%2Bloja%40exemplo.com", gravador.pedidos.Single());
+        }
+
+        [Fact]
         public async Task FiltrosDeGetItensVaoNoCorpo()
         {
             await servidor.GuardarEcf(0);

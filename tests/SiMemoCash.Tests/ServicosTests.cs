@@ -106,9 +106,10 @@ namespace SiMemoCash.Tests
             Assert.Equal("Suco de laranja", bebidas.listaProdutos.Single().descricao);
 
             long proximo = await CadProdService.GetProximoCodigoProdutoAsync();
-            var salvo = await CadProdService.PostCadProdSimplificadoDadoAsync(new CadProdSimplificadoDado { descricao = "Batata S5", valorVenda = 12 });
+            var salvo = await CadProdService.PostCadProdSimplificadoDadoAsync(new CadProdSimplificadoDado { descricao = "Batata & Cheddar S5", valorVenda = 12 });
             Assert.Equal(proximo.ToString(), salvo.codigo);
-            Assert.Equal("Batata S5", (await CadProdService.GetCadProdSimplificadoDado(salvo.id)).descricao);
+            Assert.Equal("Batata & Cheddar S5", (await CadProdService.GetCadProdSimplificadoDado(salvo.id)).descricao);
+            Assert.Equal(salvo.id, (await CadProdService.GetProd("& cheddar")).listaProdutos.Single().id);
             Assert.Equal(proximo + 1, await CadProdService.GetProximoCodigoProdutoAsync());
             var novos = await DicService.GetProdCompletoSinc(DateTime.Now.AddMinutes(-1));
             Assert.Contains(novos, it => it.idProdutos == salvo.id);

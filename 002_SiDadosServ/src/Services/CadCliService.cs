@@ -26,11 +26,10 @@ namespace SiDadosServ.Services
         {
             bool verifica = true;
             var client = UtilDadosServ.GetClient();
-            // The value is appended to the query string without escaping, so characters such as
-            // '&' or '#' in it change the request.
+            // The value is escaped so characters such as '&', '#' or '+' stay inside dado.
             var response = await client.GetAsync("api/CadCli/VerificarDado?" +
                                                                  "verificacao=" + verificacao +
-                                                                 "&dado=" + dado);
+                                                                 "&dado=" + Uri.EscapeDataString(dado));
             if (response.IsSuccessStatusCode)
             {
                 var content = await response.Content.ReadAsStringAsync();

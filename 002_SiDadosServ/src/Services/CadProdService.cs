@@ -33,7 +33,7 @@ namespace SiDadosServ.Services
 
                 if (!String.IsNullOrEmpty(valor))
                 {
-                    URL += "&valor=" + valor;
+                    URL += "&valor=" + Uri.EscapeDataString(valor);
                 }
 
                 // Zero or negative take, skip and orderBy are left off, so zero means "use the

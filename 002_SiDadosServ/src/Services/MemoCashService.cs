@@ -51,9 +51,8 @@ namespace SiDadosServ.Services
 
         public static async Task GetImprimirPreVenda(string referencia, int idPDV)
         {
-            // Values go into the query string unescaped, so a reference with '&' or spaces changes
-            // the request.
-            string url = $"api/MemoCash/GetImprimirMesa?referencia={referencia}&idPDV={idPDV}";
+            // The reference is escaped so a '&' or '#' in it stays inside referencia.
+            string url = $"api/MemoCash/GetImprimirMesa?referencia={Uri.EscapeDataString(referencia)}&idPDV={idPDV}";
 
             HttpClient _hpt = UtilDadosServ.GetClient();
 
@@ -88,7 +87,7 @@ namespace SiDadosServ.Services
         {
             bool retorno = false;
 
-            string url = $"api/MemoCash/GetMesaAberta?referencia={referencia}&idPDV={idPDV}";
+            string url = $"api/MemoCash/GetMesaAberta?referencia={Uri.EscapeDataString(referencia)}&idPDV={Uri.EscapeDataString(idPDV)}";
 
             HttpClient _hpt = UtilDadosServ.GetClient();
 

@@ -76,9 +76,8 @@ namespace SiDadosServ.Services
         }
 
         /// <summary>
-        /// Same terminal tagging as GetNumeroPrevendaDado. The referencia value is interpolated
-        /// into the query without escaping, so characters like "&amp;" or "#" in it change the
-        /// query the server sees.
+        /// Same terminal tagging as GetNumeroPrevendaDado. The referencia value is escaped, so
+        /// characters like "&amp;" or "#" in it reach the server as part of it.
         /// </summary>
         public static async Task<List<MesaDado>> GetPreVendasByReferecia(string referencia)
         {
@@ -87,7 +86,7 @@ namespace SiDadosServ.Services
             {
                 string nomeServidor = ConfigAcessoDados.nomeServidorCurrent;
 
-                string uri = $"api/PreVendas/GetPreVendasByReferecia?referencia={referencia}";
+                string uri = $"api/PreVendas/GetPreVendasByReferecia?referencia={Uri.EscapeDataString(referencia)}";
 
                 var conn = await UtilLocal.GetConnAsync();
                 var obLocal = await conn.Table<ObjetosLocal>().Where(it => it.nomeServidor == nomeServidor && it.id == "ecfCurrent").FirstOrDefaultAsync();
@@ -340,9 +339,8 @@ namespace SiDadosServ.Services
             string ret = "";
             var client = UtilDadosServ.GetClient();
 
-            // Both names are joined in by plain concatenation with no URL escaping. A name with
-            // spaces, "&", "=" or "#" reaches the server altered or split.
-            string uri = "api/PreVendas/GetAlterarNomeMesa?nomeAtual=" + nomeAtual + "&nomeNovo=" + nomeNovo;
+            // Both names are escaped, so a name with spaces, "&", "=" or "#" reaches the server whole.
+            string uri = "api/PreVendas/GetAlterarNomeMesa?nomeAtual=" + Uri.EscapeDataString(nomeAtual) + "&nomeNovo=" + Uri.EscapeDataString(nomeNovo);
             var response = await client.GetAsync(uri);
             if (response.IsSuccessStatusCode)
             {

@@ -26,15 +26,15 @@ namespace SiDadosServ.Services
             try
             {
                 string url = "api/VitrineProd/GetProd?";
-                // depts and valor are appended as given, without URL encoding, so callers must
-                // pass values that are already safe in a query string.
+                // depts is appended as given, so callers must pass a value that is already safe in
+                // a query string; the search text valor is escaped.
                 if (!string.IsNullOrEmpty(depts))
                 {
                     url = url + "&depts=" + depts;
                 }
                 if (!string.IsNullOrEmpty(valor))
                 {
-                    url = url + "&valor=" + valor;
+                    url = url + "&valor=" + Uri.EscapeDataString(valor);
                 }
                 // Zero or negative take, skip and orderBy are omitted from the query, leaving the
                 // server default; skip 0 and "no skip" are therefore the same request.

@@ -29,9 +29,8 @@ namespace SiDadosServ.Services.Base
                 getApi = getApi + "?";
                 if (!String.IsNullOrEmpty(valor))
                 {
-                    // The value is appended without URL encoding, so characters such as "&" or
-                    // spaces reach the query string as they are.
-                    getApi = getApi +"&valor=" + valor;
+                    // The value is escaped so characters such as "&" or "#" stay inside valor.
+                    getApi = getApi +"&valor=" + Uri.EscapeDataString(valor);
                 }
                 // Zero or negative take, skip and orderBy are left out of the query entirely.
                 if (take > 0)

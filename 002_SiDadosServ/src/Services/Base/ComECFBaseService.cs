@@ -53,7 +53,7 @@ namespace SiDadosServ.Services.Base
 
                 if (!string.IsNullOrEmpty(valor))
                 {
-                    getApi = getApi +"&valor=" + valor;
+                    getApi = getApi +"&valor=" + Uri.EscapeDataString(valor);
                 }
                 if (take > 0)
                     getApi = getApi + "&take=" + take;
