@@ -9,8 +9,7 @@ namespace FentaNia.Exceptions
     {
 
         /// <summary>
-        /// The base constructor already sets the default text and background colours, so the last
-        /// two assignments leave them as they were.
+        /// The base constructor sets the default text and background colours.
         /// </summary>
         public MsgValidacaoException(string titulo, string msg, int tipo)
             : base(titulo, msg, tipo)
@@ -18,8 +17,6 @@ namespace FentaNia.Exceptions
             this.titulo = titulo;
             this.msg = msg;
             this.tipo = tipo;
-            this.corTexto = corTexto;
-            this.corFundo = corFundo;
 
         }
 

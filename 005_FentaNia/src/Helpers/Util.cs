@@ -23,7 +23,7 @@ namespace FentaNia.Helpers
 
             int qtdTexto = textoFormatado.Length;
 
-            int tamanho = qtdTexto + Convert.ToInt32(((maxPosicoes - qtdTexto) / 2));
+            int tamanho = qtdTexto + (maxPosicoes - qtdTexto) / 2;
 
             return textoFormatado.PadLeft(tamanho, ' ');
         }
@@ -114,7 +114,7 @@ namespace FentaNia.Helpers
         /// </summary>
         public static string ExtrairLetras(this string valor)
         {
-            string valorApenasNumero = "";
+            string valorApenasLetras = "";
 
             if (valor == null)
             {
@@ -125,12 +125,12 @@ namespace FentaNia.Helpers
             {
                 if (Char.IsLetter(c))
                 {
-                    valorApenasNumero += c.ToString();
+                    valorApenasLetras += c.ToString();
                 }
 
             }
 
-            return valorApenasNumero;
+            return valorApenasLetras;
         }
 
 
@@ -140,7 +140,7 @@ namespace FentaNia.Helpers
         /// </summary>
         public static List<long> ExtrairValoresInt(string valores)
         {
-            List<long> listaString = new List<long>();
+            List<long> listaValores = new List<long>();
 
             if (!String.IsNullOrEmpty(valores))
             {
@@ -152,7 +152,7 @@ namespace FentaNia.Helpers
                     int i = -1;
                     if (Int32.TryParse(s, out i))
                     {
-                        listaString.Add(i);
+                        listaValores.Add(i);
                     }
 
 
@@ -160,7 +160,7 @@ namespace FentaNia.Helpers
 
             }
             
-            return listaString;
+            return listaValores;
 
         }
 
