@@ -101,10 +101,9 @@ namespace CydaVan.Helpers
         public static async Task<ConfigPrincLocal> GetAcessoServidorDadoCurrentAsync()
         {
             var conn = await UtilLocal.GetConnAsync();
-            ObjetosLocal o = null;
             // The id must match exactly, leading space included, or this row will not be found;
-            // the reader, the sync reader and the setter all use this same literal.
-            o = await conn.Table<ObjetosLocal>().Where(it => it.id == " AcessoServidorDadoCurrent").FirstOrDefaultAsync();
+            // the reader, the sync reader and the setter all use this same key.
+            ObjetosLocal o = await conn.Table<ObjetosLocal>().Where(it => it.id == ConstantesLocais.AcessoServidorDadoCurrent).FirstOrDefaultAsync();
             // A missing row and an empty stored string both mean no access is set, and both give
             // null.
             if (o != null && !string.IsNullOrEmpty(o.objeto))
@@ -120,8 +119,7 @@ namespace CydaVan.Helpers
         public static ConfigPrincLocal GetAcessoServidorDadoCurrent()
         {
             var conn = UtilLocal.GetConn();
-            ObjetosLocal o = null;
-            o = conn.Table<ObjetosLocal>().Where(it => it.id == " AcessoServidorDadoCurrent").FirstOrDefault();
+            ObjetosLocal o = conn.Table<ObjetosLocal>().Where(it => it.id == ConstantesLocais.AcessoServidorDadoCurrent).FirstOrDefault();
             if (o != null && !string.IsNullOrEmpty(o.objeto))
             {
                 return JsonConvert.DeserializeObject<ConfigPrincLocal>(o.objeto);
@@ -135,12 +133,11 @@ namespace CydaVan.Helpers
         public static async Task SetAcessoServidorDadoCurrentAsync(ConfigPrincLocal config)
         {
             var conn = await UtilLocal.GetConnAsync();
-            ObjetosLocal o = null;
-            o = await conn.Table<ObjetosLocal>().Where(it => it.id == " AcessoServidorDadoCurrent").FirstOrDefaultAsync();
+            ObjetosLocal o = await conn.Table<ObjetosLocal>().Where(it => it.id == ConstantesLocais.AcessoServidorDadoCurrent).FirstOrDefaultAsync();
             // The row is inserted the first time the access is set.
             if (o == null)
             {
-                await conn.InsertAsync(new ObjetosLocal { id = " AcessoServidorDadoCurrent", objeto = JsonConvert.SerializeObject(config) });
+                await conn.InsertAsync(new ObjetosLocal { id = ConstantesLocais.AcessoServidorDadoCurrent, objeto = JsonConvert.SerializeObject(config) });
                 return;
             }
             o.objeto = JsonConvert.SerializeObject(config);

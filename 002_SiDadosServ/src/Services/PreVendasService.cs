@@ -6,6 +6,7 @@ using SiClientServ.MyModels.PreVendas;
 using CydaVan.Helpers;
 using CydaVan.LocalModels;
 using SiDadosServ.Helpers;
+using FentaNia;
 using FentaNia.Exceptions;
 using System;
 using System.Collections.Generic;
@@ -40,7 +41,7 @@ namespace SiDadosServ.Services
                 // The current cash terminal is read from the local SQLite store, keyed by server
                 // name and the id "ecfCurrent". If there is no row or its JSON is empty, the
                 // request goes without idECF and the server gets no terminal filter.
-                var obLocal = await conn.Table<ObjetosLocal>().Where(it => it.nomeServidor == nomeServidor && it.id == "ecfCurrent").FirstOrDefaultAsync();
+                var obLocal = await conn.Table<ObjetosLocal>().Where(it => it.nomeServidor == nomeServidor && it.id == ConstantesLocais.ecfCurrent).FirstOrDefaultAsync();
                 if (obLocal != null)
                     if (!String.IsNullOrEmpty(obLocal.objeto))
                     {
@@ -89,7 +90,7 @@ namespace SiDadosServ.Services
                 string uri = $"api/PreVendas/GetPreVendasByReferecia?referencia={Uri.EscapeDataString(referencia)}";
 
                 var conn = await UtilLocal.GetConnAsync();
-                var obLocal = await conn.Table<ObjetosLocal>().Where(it => it.nomeServidor == nomeServidor && it.id == "ecfCurrent").FirstOrDefaultAsync();
+                var obLocal = await conn.Table<ObjetosLocal>().Where(it => it.nomeServidor == nomeServidor && it.id == ConstantesLocais.ecfCurrent).FirstOrDefaultAsync();
                 if (obLocal != null)
                     if (!String.IsNullOrEmpty(obLocal.objeto))
                     {
@@ -132,7 +133,7 @@ namespace SiDadosServ.Services
             string nomeServidor = ConfigAcessoDados.nomeServidorCurrent;
 
             var conn = await UtilLocal.GetConnAsync();
-            var obLocal = await conn.Table<ObjetosLocal>().Where(it => it.nomeServidor == nomeServidor && it.id == "ecfCurrent").FirstOrDefaultAsync();
+            var obLocal = await conn.Table<ObjetosLocal>().Where(it => it.nomeServidor == nomeServidor && it.id == ConstantesLocais.ecfCurrent).FirstOrDefaultAsync();
             if (obLocal != null)
                 if (!String.IsNullOrEmpty(obLocal.objeto))
                 {

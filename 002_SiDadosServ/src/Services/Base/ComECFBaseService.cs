@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using SiClientServ.Interfaces;
 using SiClientServ.MyModels;
 using SiDadosServ.Helpers;
+using FentaNia;
 using FentaNia.Exceptions;
 using System.Text;
 using System.Threading.Tasks;
@@ -36,7 +37,7 @@ namespace SiDadosServ.Services.Base
                 string nomeServidor = ConfigAcessoDados.nomeServidorCurrent;
                 SQLiteAsyncConnection conn= await UtilLocal.GetConnAsync();
                 ObjetosLocal itemLocal =  await conn.Table<ObjetosLocal>().
-                    Where(it => it.nomeServidor == nomeServidor && it.id == "ecfCurrent").FirstOrDefaultAsync();
+                    Where(it => it.nomeServidor == nomeServidor && it.id == ConstantesLocais.ecfCurrent).FirstOrDefaultAsync();
 
                 // With no stored entry or an empty object the request goes out without idECF.
                 if (itemLocal != null)
