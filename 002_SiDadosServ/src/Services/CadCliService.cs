@@ -56,7 +56,6 @@ namespace SiDadosServ.Services
                 }
                 else
                     verifica = true;
-                content = null;
             }
             else
             {
@@ -81,12 +80,9 @@ namespace SiDadosServ.Services
                     var content = await response.Content.ReadAsStringAsync();
                     if (!string.IsNullOrEmpty(content))
                         ficha = JsonConvert.DeserializeObject<CadCliGeral>(content);
-                    content = null;
                 }
                 else
                     response.EnsureSuccessStatusCode();
-                client = null;
-                response = null;
             }
             catch (Exception ex)
             {
@@ -111,12 +107,9 @@ namespace SiDadosServ.Services
                     var content = await response.Content.ReadAsStringAsync();
                     if (!string.IsNullOrEmpty(content))
                         ends = JsonConvert.DeserializeObject<List<CadCliEnd>>(content);
-                    content = null;
                 }
                 else
                     response.EnsureSuccessStatusCode();
-                client = null;
-                response = null;
             }
             catch (Exception ex)
             {
@@ -160,13 +153,9 @@ namespace SiDadosServ.Services
                 }
                 else
                     ficha = JsonConvert.DeserializeObject<CadCliGeral>(content);
-                content = null;
             }
             else
                 response.EnsureSuccessStatusCode();
-            json = null;
-            cont = null;
-            response = null;
             return ficha;
         }
 
@@ -201,13 +190,9 @@ namespace SiDadosServ.Services
                 }
                 else
                     end = JsonConvert.DeserializeObject<CadCliEnd>(content);
-                content = null;
             }
             else
                 response.EnsureSuccessStatusCode();
-            json = null;
-            cont = null;
-            response = null;
             return end;
         }
 
@@ -242,13 +227,9 @@ namespace SiDadosServ.Services
                 }
                 else
                     return JsonConvert.DeserializeObject<bool>(content);
-                // Unreachable in practice: the else branch returns, and the if branch either
-                // throws or falls through past this line.
-                content = null;
             }
             else
                 response.EnsureSuccessStatusCode();
-            response = null;
             return false;
         }
 
@@ -290,13 +271,9 @@ namespace SiDadosServ.Services
                 }
                 else
                     return JsonConvert.DeserializeObject<UsuarioLoginDado>(content);
-                content = null;
             }
             else
                 response.EnsureSuccessStatusCode();
-            json = null;
-            cont = null;
-            response = null;
             return null;
         }
 
@@ -339,13 +316,9 @@ namespace SiDadosServ.Services
                 }
                 else
                     return true;
-                content = null;
             }
             else
                 response.EnsureSuccessStatusCode();
-            json = null;
-            cont = null;
-            response = null;
             return false;
         }
     }

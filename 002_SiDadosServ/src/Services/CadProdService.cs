@@ -188,8 +188,6 @@ namespace SiDadosServ.Services
 
             HttpClient client = UtilDadosServ.GetClient();
 
-            String json = "";
-            var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await client.GetAsync("api/CadProd/GetProximoCodigoProduto");
 
             if (response.IsSuccessStatusCode)

@@ -113,9 +113,8 @@ namespace SiDadosServ.Services
                     response.EnsureSuccessStatusCode();
                 }
             }
-            catch (Exception x)
+            catch (Exception ex)
             {
-                var ex = x;
                 // Every failure, including the HTTP status error and JSON errors, is wrapped in
                 // ErroLoadServException with the original as the inner exception.
                 throw new ErroLoadServException("DIFICULDADE", "Dificuldade ao obter Dados", ex);
@@ -159,9 +158,8 @@ namespace SiDadosServ.Services
                     response.EnsureSuccessStatusCode();
                 }
             }
-            catch (Exception x)
+            catch (Exception ex)
             {
-                var ex = x;
                 throw new ErroLoadServException("DIFICULDADE", "Dificuldade ao obter Dados", ex);
             }
             return lista;

@@ -44,9 +44,8 @@ namespace SiDadosServ.Services
                     response.EnsureSuccessStatusCode();
                 }
             }
-            catch (Exception x)
+            catch (Exception ex)
             {
-                var ex = x;
                 // The HTTP status error and parse errors both surface as ErroLoadServException,
                 // keeping the cause as the inner exception.
                 throw new ErroLoadServException("DIFICULDADE", "Dificuldade ao obter Dados", ex);

@@ -32,7 +32,7 @@ namespace SiDadosServ.Services
                     String ret = await response.Content.ReadAsStringAsync();
                     if (!String.IsNullOrEmpty(ret))
                     {
-                        ficha = Newtonsoft.Json.JsonConvert.DeserializeObject<SiClientServ.MyModels.PreVendaOrcamento.PreOrcaDado>(ret);
+                        ficha = Newtonsoft.Json.JsonConvert.DeserializeObject<PreOrcaDado>(ret);
                     }
                 }
                 else
