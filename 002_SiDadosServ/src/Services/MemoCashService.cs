@@ -18,14 +18,14 @@ namespace SiDadosServ.Services
     {
         public static async Task PostMesaAsync(List<ChaveValorDado> ficha)
         {
-            HttpClient _hpt = UtilDadosServ.GetClient();
+            HttpClient client = UtilDadosServ.GetClient();
 
             string json = JsonConvert.SerializeObject(ficha);
 
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             // A success status alone does not mean the order was accepted; the body is checked
             // next.
-            HttpResponseMessage httpResponse = await _hpt.PostAsync("api/MemoCash/PostMesa", content);
+            HttpResponseMessage httpResponse = await client.PostAsync("api/MemoCash/PostMesa", content);
             if (httpResponse.IsSuccessStatusCode)
             {
                 //Obtém as informações de retorno
@@ -54,9 +54,9 @@ namespace SiDadosServ.Services
             // The reference is escaped so a '&' or '#' in it stays inside referencia.
             string url = $"api/MemoCash/GetImprimirMesa?referencia={Uri.EscapeDataString(referencia)}&idPDV={idPDV}";
 
-            HttpClient _hpt = UtilDadosServ.GetClient();
+            HttpClient client = UtilDadosServ.GetClient();
 
-            HttpResponseMessage httpResponse = await _hpt.GetAsync(url);
+            HttpResponseMessage httpResponse = await client.GetAsync(url);
 
             if (httpResponse.IsSuccessStatusCode)
             {
@@ -89,9 +89,9 @@ namespace SiDadosServ.Services
 
             string url = $"api/MemoCash/GetMesaAberta?referencia={Uri.EscapeDataString(referencia)}&idPDV={Uri.EscapeDataString(idPDV)}";
 
-            HttpClient _hpt = UtilDadosServ.GetClient();
+            HttpClient client = UtilDadosServ.GetClient();
 
-            HttpResponseMessage httpResponse = await _hpt.GetAsync(url);
+            HttpResponseMessage httpResponse = await client.GetAsync(url);
             if (httpResponse.IsSuccessStatusCode)
             {
                 //Obtém as informações de retorno

@@ -146,31 +146,31 @@ namespace SiDadosServ.Services
             var response = await client.PostAsync("api/PreVendas/AddItemMesaDado", content);
             if (response.IsSuccessStatusCode)
             {
-                var st2 = await response.Content.ReadAsStringAsync();
+                var resposta = await response.Content.ReadAsStringAsync();
                 // The server reports errors inside a 200 response. Any body that contains the text
                 // "ErroValidacaoDado" is treated as an error object, not as the item.
-                if (st2.Contains("ErroValidacaoDado"))
+                if (resposta.Contains("ErroValidacaoDado"))
                 {
-                    var ret = JsonConvert.DeserializeObject<ErroValidacaoDado>(st2);
-                    if (ret != null)
+                    var erro = JsonConvert.DeserializeObject<ErroValidacaoDado>(resposta);
+                    if (erro != null)
                     {
                         // A titulo of "v" marks a validation message for the user, raised as
                         // MsgValidacaoException. Otherwise the server-side exception is rethrown.
                         // If neither applies, nothing is thrown and the method returns null.
-                        if (ret.titulo == "v")
+                        if (erro.titulo == "v")
                         {
-                            throw new MsgValidacaoException("ATENÇÃO", ret.erros);
+                            throw new MsgValidacaoException("ATENÇÃO", erro.erros);
                         }
-                        else if (ret.exception != null)
+                        else if (erro.exception != null)
                         {
-                            throw new Exception(ret.exception.Message, ret.exception);
+                            throw new Exception(erro.exception.Message, erro.exception);
                         }
                     }
                 }
                 else
                 {
                     // The result can be null if the server returns an empty or "null" body.
-                    fichaRet = JsonConvert.DeserializeObject<ItemMesaDado>(st2);
+                    fichaRet = JsonConvert.DeserializeObject<ItemMesaDado>(resposta);
                 }
             }
             else
@@ -195,19 +195,19 @@ namespace SiDadosServ.Services
             var response = await client.PostAsync("api/PreVendas/PostDelItemMesaDado", content);
             if (response.IsSuccessStatusCode)
             {
-                var st2 = await response.Content.ReadAsStringAsync();
-                if (st2.Contains("ErroValidacaoDado"))
+                var resposta = await response.Content.ReadAsStringAsync();
+                if (resposta.Contains("ErroValidacaoDado"))
                 {
-                    var ret = JsonConvert.DeserializeObject<ErroValidacaoDado>(st2);
-                    if (ret != null)
+                    var erro = JsonConvert.DeserializeObject<ErroValidacaoDado>(resposta);
+                    if (erro != null)
                     {
-                        if (ret.titulo == "v")
+                        if (erro.titulo == "v")
                         {
-                            throw new MsgValidacaoException("ATENÇÃO", ret.erros);
+                            throw new MsgValidacaoException("ATENÇÃO", erro.erros);
                         }
-                        else if (ret.exception != null)
+                        else if (erro.exception != null)
                         {
-                            throw new Exception(ret.exception.Message, ret.exception);
+                            throw new Exception(erro.exception.Message, erro.exception);
                         }
                     }
                 }
@@ -252,9 +252,9 @@ namespace SiDadosServ.Services
         {
             try
             {
-                string uri2 = $"api/PreVendas/GetImprimirPreVenda?idPreVendas={idPreVendas}&idImpNaoFiscal={idImpNaoFiscal}&idEmp={idEmp}";
+                string uri = $"api/PreVendas/GetImprimirPreVenda?idPreVendas={idPreVendas}&idImpNaoFiscal={idImpNaoFiscal}&idEmp={idEmp}";
                 var client = UtilDadosServ.GetClient();
-                var response = await client.GetAsync(uri2);
+                var response = await client.GetAsync(uri);
                 if (response.IsSuccessStatusCode)
                 {
                 }
@@ -277,9 +277,9 @@ namespace SiDadosServ.Services
         {
             try
             {
-                string uri2 = $"api/PreVendas/GetReImprimirPreVendaCozinha?idPreVendas={idPreVendas}&idImpNaoFiscal={idImpNaoFiscal}&idEmp={idEmp}";
+                string uri = $"api/PreVendas/GetReImprimirPreVendaCozinha?idPreVendas={idPreVendas}&idImpNaoFiscal={idImpNaoFiscal}&idEmp={idEmp}";
                 var client = UtilDadosServ.GetClient();
-                var response = await client.GetAsync(uri2);
+                var response = await client.GetAsync(uri);
                 if (response.IsSuccessStatusCode)
                 {
                 }
@@ -303,23 +303,23 @@ namespace SiDadosServ.Services
             var client = UtilDadosServ.GetClient();
             string st = JsonConvert.SerializeObject(listaItens);
             var content = new StringContent(st, System.Text.Encoding.UTF8, "application/json");
-            string uri3 = "api/PreVendas/PostImprimirPreVendasCozinha";
-            var response = await client.PostAsync(uri3, content);
+            string uri = "api/PreVendas/PostImprimirPreVendasCozinha";
+            var response = await client.PostAsync(uri, content);
             if (response.IsSuccessStatusCode)
             {
-                var st2 = await response.Content.ReadAsStringAsync();
-                if (st2.Contains("ErroValidacaoDado"))
+                var resposta = await response.Content.ReadAsStringAsync();
+                if (resposta.Contains("ErroValidacaoDado"))
                 {
-                    var ret = JsonConvert.DeserializeObject<ErroValidacaoDado>(st2);
-                    if (ret != null)
+                    var erro = JsonConvert.DeserializeObject<ErroValidacaoDado>(resposta);
+                    if (erro != null)
                     {
-                        if (ret.titulo == "v")
+                        if (erro.titulo == "v")
                         {
-                            throw new MsgValidacaoException("ATENÇÃO", ret.erros);
+                            throw new MsgValidacaoException("ATENÇÃO", erro.erros);
                         }
-                        else if (ret.exception != null)
+                        else if (erro.exception != null)
                         {
-                            throw new Exception(ret.exception.Message, ret.exception);
+                            throw new Exception(erro.exception.Message, erro.exception);
                         }
                     }
                 }
@@ -345,25 +345,25 @@ namespace SiDadosServ.Services
             var response = await client.GetAsync(uri);
             if (response.IsSuccessStatusCode)
             {
-                string st2 = await response.Content.ReadAsStringAsync();
-                if (st2.Contains("ErroValidacaoDado"))
+                string resposta = await response.Content.ReadAsStringAsync();
+                if (resposta.Contains("ErroValidacaoDado"))
                 {
-                    var ret2 = JsonConvert.DeserializeObject<ErroValidacaoDado>(st2);
-                    if (ret2 != null)
+                    var erro = JsonConvert.DeserializeObject<ErroValidacaoDado>(resposta);
+                    if (erro != null)
                     {
-                        if (ret2.titulo == "v")
+                        if (erro.titulo == "v")
                         {
-                            throw new MsgValidacaoException("ATENÇÃO", ret2.erros);
+                            throw new MsgValidacaoException("ATENÇÃO", erro.erros);
                         }
-                        else if (ret2.exception != null)
+                        else if (erro.exception != null)
                         {
-                            throw new Exception(ret2.exception.Message, ret2.exception);
+                            throw new Exception(erro.exception.Message, erro.exception);
                         }
                     }
                 }
                 else
                 {
-                    ret = st2;
+                    ret = resposta;
                 }
             }
             else
@@ -418,19 +418,19 @@ namespace SiDadosServ.Services
             var response = await client.PostAsync("api/PreVendas/PostPreOrcaDado", content);
             if (response.IsSuccessStatusCode)
             {
-                var st2 = await response.Content.ReadAsStringAsync();
-                if (st2.Contains("ErroValidacaoDado"))
+                var resposta = await response.Content.ReadAsStringAsync();
+                if (resposta.Contains("ErroValidacaoDado"))
                 {
-                    var ret = JsonConvert.DeserializeObject<ErroValidacaoDado>(st2);
-                    if (ret != null)
+                    var erro = JsonConvert.DeserializeObject<ErroValidacaoDado>(resposta);
+                    if (erro != null)
                     {
-                        if (ret.titulo == "v")
+                        if (erro.titulo == "v")
                         {
-                            throw new MsgValidacaoException("ATENÇÃO", ret.erros);
+                            throw new MsgValidacaoException("ATENÇÃO", erro.erros);
                         }
-                        else if (ret.exception != null)
+                        else if (erro.exception != null)
                         {
-                            throw new Exception(ret.exception.Message, ret.exception);
+                            throw new Exception(erro.exception.Message, erro.exception);
                         }
                     }
                 }
@@ -438,7 +438,7 @@ namespace SiDadosServ.Services
                 {
                     // Replaces the caller's reference only in the local variable. The object the
                     // caller passed in is not updated.
-                    ficha = JsonConvert.DeserializeObject<PreOrcaDado>(st2);
+                    ficha = JsonConvert.DeserializeObject<PreOrcaDado>(resposta);
                 }
             }
             else
