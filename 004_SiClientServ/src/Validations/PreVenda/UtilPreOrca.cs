@@ -22,10 +22,9 @@ namespace SiClientServ.Validations.PreVenda
             _pre.subTot = Math.Round(_pre.listaItens.Sum((d) => (d.quant * d.vUnit)), 2);
             // Quantities are summed across all items and kept to three decimal places.
             _pre.quant = Math.Round(_pre.listaItens.Sum((d) => (d.quant)), 3);
-            var tot = _pre.listaItens.Sum((it) => (it.tot));
             // tot is not rounded here. It stays at two places only when each item tot was rounded
             // first by AtualizarSubTotalItem.
-            _pre.tot = tot + _pre.acrescimo - _pre.desconto;
+            _pre.tot = _pre.listaItens.Sum((it) => (it.tot)) + _pre.acrescimo - _pre.desconto;
         }
 
         public static bool ValidarAcrescimo(PreOrcaDado _pre)
@@ -59,10 +58,9 @@ namespace SiClientServ.Validations.PreVenda
         /// midpoints going to the even digit. Example: 2.5 × 3.99 = 9.975, plus 0.50 and minus 1.00
         /// gives 9.475, which becomes 9.48.
         /// </summary>
-        public static void AtualizarSubTotalItem(ItemPreOrcaDado _itens)
+        public static void AtualizarSubTotalItem(ItemPreOrcaDado _item)
         {
-            var tot = Math.Round(_itens.vUnit * _itens.quant + _itens.acrescimo - _itens.desconto, 2);
-            _itens.tot = tot;
+            _item.tot = Math.Round(_item.vUnit * _item.quant + _item.acrescimo - _item.desconto, 2);
         }
 
         public static void ValidarAcrescimoDescontoItem(ItemPreOrcaDado current)

@@ -1,6 +1,5 @@
 using SiClientServ.MyModels.PreVendas;
 using SiClientServ.MyModels.PreVendaOrcamento;
-using System;
 
 namespace SiClientServ.Validations.PreVenda
 {
@@ -46,32 +45,32 @@ namespace SiClientServ.Validations.PreVenda
             return msg;
         }
 
-        public static string ValidarItemPreOrcaDado(ItemPreOrcaDado itensPreVenda)
+        public static string ValidarItemPreOrcaDado(ItemPreOrcaDado itemPreVenda)
         {
             var msg = "";
-            if (string.IsNullOrEmpty(itensPreVenda.codigo))
+            if (string.IsNullOrEmpty(itemPreVenda.codigo))
                 msg += "Item sem codigo de produto\n";
 
-            if (string.IsNullOrEmpty(itensPreVenda.descricao))
+            if (string.IsNullOrEmpty(itemPreVenda.descricao))
                 msg += "Item sem descrição e produto\n";
 
-            if (itensPreVenda.vUnit <= decimal.Zero)
+            if (itemPreVenda.vUnit <= decimal.Zero)
                 msg += "Valor unitário não pode ser menor ou igual a zero\n";
 
-            if (itensPreVenda.quant <= decimal.Zero)
+            if (itemPreVenda.quant <= decimal.Zero)
                 msg += "Quantidade não pode ser menor ou igual a zero\n";
 
             // This checks the net total after adjustments. An item with price and quantity set
             // still fails when discounts bring its total to zero or below.
-            if (itensPreVenda.tot <= decimal.Zero)
+            if (itemPreVenda.tot <= decimal.Zero)
                 msg += "Total liquido não pode ser zero\n";
 
             // The upper bound is 999,999,999.99. The message shows the value in the current
             // culture's currency format.
-            if (itensPreVenda.tot > Convert.ToDecimal(999999999.99))
+            if (itemPreVenda.tot > 999999999.99m)
             {
                 msg += "Valor informado maior que o permitido" + "\n" +
-                    "Valor: " + itensPreVenda.tot.ToString("c2");
+                    "Valor: " + itemPreVenda.tot.ToString("c2");
             }
 
             return msg;
