@@ -128,7 +128,7 @@ public partial class MainWindow : Window
 
 	private void button3_Click(object sender, RoutedEventArgs e)
 	{
-		AvisarFalha(SincCmposicao(3, avisar: true));
+		AvisarFalha(SincComposicao(3, avisar: true));
 	}
 
 	private void button2_Click(object sender, RoutedEventArgs e)
@@ -155,7 +155,7 @@ public partial class MainWindow : Window
 			// The three syncs run one after another because each sets and clears the shared
 			// ocupado flag, and running any two at once would make the second return immediately.
 			await SincVend(1);
-			await SincCmposicao(1);
+			await SincComposicao(1);
 			await SincProd(1);
 			txtMsg.Text += "\nPRONTO!\n";
 			// The memo screen opens only after a successful full sync, not when an exception was
@@ -188,9 +188,9 @@ public partial class MainWindow : Window
 		ocupado = true;
 		txtMsg.Text = "";
 		string nomeDic = "pessoaDic";
-		string GetApiDicSinc = "GetPessoaSinc";
+		string getApi = "GetPessoaSinc";
 		DateTime dataSinc = UtilDatasCliServ.GetDataMinima();
-		DicionarioDatasLocal dicData = await conn.Table<DicionarioDatasLocal>().Where((DicionarioDatasLocal it) => it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
+		DicionarioDatasLocal dicData = await conn.Table<DicionarioDatasLocal>().Where(it => it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
 		if (dicData != null)
 		{
 			dataSinc = dicData.dataDicionario;
@@ -222,16 +222,16 @@ public partial class MainWindow : Window
 		// The start time, not the end time, is stored as the new sync date, so rows changed on the
 		// server while paging are picked up on the next run.
 		DateTime dataInicioSinc = DateTime.Now;
-		bool ja;
+		bool temItens;
 		do
 		{
-			List<ChaveValorDado> lServer = await DicService.GetSinc(GetApiDicSinc, dataSinc, skip, take);
+			List<ChaveValorDado> lServer = await DicService.GetSinc(getApi, dataSinc, skip, take);
 			if (lServer.Any())
 			{
 				List<DicionariosLocal> listaIncluir = new List<DicionariosLocal>();
 				foreach (ChaveValorDado item in lServer)
 				{
-					DicionariosLocal dic = await conn.Table<DicionariosLocal>().Where((DicionariosLocal it) => it.chaveStr == item.chave && it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
+					DicionariosLocal dic = await conn.Table<DicionariosLocal>().Where(it => it.chaveStr == item.chave && it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
 					if (dic == null)
 					{
 						DicionariosLocal o = new DicionariosLocal
@@ -262,9 +262,9 @@ public partial class MainWindow : Window
 			// page. The loop stops at the first empty page; when the service throws, the caller
 			// (SincronizarTudo or AvisarFalha) clears skip and ocupado.
 			skip++;
-			ja = lServer?.Any() ?? false;
+			temItens = lServer?.Any() ?? false;
 		}
-		while (ja);
+		while (temItens);
 		// skip is a field shared by all three syncs, so it must be reset here or the next sync
 		// would start mid-list.
 		skip = 0;
@@ -300,7 +300,7 @@ public partial class MainWindow : Window
 		txtMsg.Text = "";
 		string nomeDic = "prodCompletoDic";
 		DateTime dataSinc = UtilDatasCliServ.GetDataMinima();
-		DicionarioDatasLocal dicData = await conn.Table<DicionarioDatasLocal>().Where((DicionarioDatasLocal it) => it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
+		DicionarioDatasLocal dicData = await conn.Table<DicionarioDatasLocal>().Where(it => it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
 		if (dicData != null)
 		{
 			dataSinc = dicData.dataDicionario;
@@ -331,13 +331,13 @@ public partial class MainWindow : Window
 		}
 		txtMsg.Text += "Sincronizando Produtos...\n";
 		DateTime dataInicioSinc = DateTime.Now;
-		bool jd;
+		bool temItens;
 		do
 		{
 			List<ProdutosLocal> lServer = await DicService.GetProdCompletoSinc(dataSinc, skip, take);
 			if (lServer.Any())
 			{
-				List<ProdutosLocal> l = null;
+				List<ProdutosLocal> listaLocal = null;
 				List<ProdutosLocal> listaIncluir = new List<ProdutosLocal>();
 				string ids = "";
 				List<int> listaIds = new List<int>();
@@ -349,7 +349,7 @@ public partial class MainWindow : Window
 				if (!string.IsNullOrEmpty(ids))
 				{
 					ids = ids.Substring(0, ids.Length - 1);
-					l = await conn.Table<ProdutosLocal>().Where((ProdutosLocal it) => it.nomeServidor == nomeServidor && listaIds.Contains(it.idProdutos)).ToListAsync();
+					listaLocal = await conn.Table<ProdutosLocal>().Where(it => it.nomeServidor == nomeServidor && listaIds.Contains(it.idProdutos)).ToListAsync();
 					// The ids come from integer idProdutos, so concatenating them into the IN list
 					// yields only digits and commas. The rows are deleted and reinserted rather
 					// than updated, so the local acessos counts read just above must be captured
@@ -358,10 +358,10 @@ public partial class MainWindow : Window
 				}
 				foreach (ProdutosLocal item in lServer)
 				{
-					// l is non-null here because lServer was non-empty, so ids was built and the
-					// query ran. A product new to this device keeps the acessos value it arrived
-					// with.
-					ProdutosLocal p = l.FirstOrDefault((ProdutosLocal it) => it.idProdutos == item.idProdutos);
+					// listaLocal is non-null here because lServer was non-empty, so ids was built
+					// and the query ran. A product new to this device keeps the acessos value it
+					// arrived with.
+					ProdutosLocal p = listaLocal.FirstOrDefault(it => it.idProdutos == item.idProdutos);
 					if (p != null)
 					{
 						item.acessos = p.acessos;
@@ -373,12 +373,11 @@ public partial class MainWindow : Window
 				{
 					await conn.InsertAllAsync(listaIncluir);
 				}
-				l = null;
 			}
 			skip++;
-			jd = lServer?.Any() ?? false;
+			temItens = lServer?.Any() ?? false;
 		}
-		while (jd);
+		while (temItens);
 		skip = 0;
 		if (dicData == null)
 		{
@@ -402,7 +401,7 @@ public partial class MainWindow : Window
 		}
 	}
 
-	public async Task SincCmposicao(int acao, bool avisar = false)
+	public async Task SincComposicao(int acao, bool avisar = false)
 	{
 		if (ocupado)
 		{
@@ -413,7 +412,7 @@ public partial class MainWindow : Window
 		string nomeDic = "compPesqDic";
 		string getApi = "GetComposicoes";
 		DateTime dataSinc = UtilDatasCliServ.GetDataMinima();
-		DicionarioDatasLocal dicData = await conn.Table<DicionarioDatasLocal>().Where((DicionarioDatasLocal it) => it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
+		DicionarioDatasLocal dicData = await conn.Table<DicionarioDatasLocal>().Where(it => it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
 		if (dicData != null)
 		{
 			dataSinc = dicData.dataDicionario;
@@ -440,7 +439,7 @@ public partial class MainWindow : Window
 		}
 		txtMsg.Text += "Carregando Dados...\n";
 		DateTime dataInicioSinc = DateTime.Now;
-		bool ja;
+		bool temItens;
 		do
 		{
 			// Composições are always fetched in full; the stored date only drives the case 0
@@ -453,7 +452,7 @@ public partial class MainWindow : Window
 				{
 					// Rows are matched by chave within this server and dictionary, so a repeated
 					// key updates the existing row instead of adding a duplicate.
-					DicionariosLocal dic = await conn.Table<DicionariosLocal>().Where((DicionariosLocal it) => it.chaveStr == item.chave && it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
+					DicionariosLocal dic = await conn.Table<DicionariosLocal>().Where(it => it.chaveStr == item.chave && it.nomeServidor == nomeServidor && it.idDic == nomeDic).FirstOrDefaultAsync();
 					if (dic == null)
 					{
 						DicionariosLocal o = new DicionariosLocal
@@ -481,9 +480,9 @@ public partial class MainWindow : Window
 				}
 			}
 			skip++;
-			ja = lServer?.Any() ?? false;
+			temItens = lServer?.Any() ?? false;
 		}
-		while (ja);
+		while (temItens);
 		skip = 0;
 		if (dicData == null)
 		{

@@ -10,11 +10,11 @@ namespace SiMemoCash
         public static SQLiteConnection GetConn()
         {
             var dbname = "Dados.db3";
-            var path2 = (string)Properties.Settings.Default["bancoDados"];
+            var pasta = (string)Properties.Settings.Default["bancoDados"];
             
             // The database file always sits in the configured folder; a relative folder resolves
             // against the working directory.
-            var path = System.IO.Path.Combine(path2, dbname);
+            var path = System.IO.Path.Combine(pasta, dbname);
             SQLiteConnection conn = new SQLiteConnection(new SQLitePlatformWin32(), path);
             return conn;
         }
@@ -24,8 +24,8 @@ namespace SiMemoCash
        public static SQLiteAsyncConnection GetConnAsync()
         {
             var dbname = "Dados.db3";
-            var path2 = (string)Properties.Settings.Default["bancoDados"];
-            var path = System.IO.Path.Combine(path2, dbname);
+            var pasta = (string)Properties.Settings.Default["bancoDados"];
+            var path = System.IO.Path.Combine(pasta, dbname);
 
             var stringConn = new SQLiteConnectionString(path, true);            
             // Each call builds a new connection factory, so callers should reuse the returned
