@@ -21,7 +21,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task L1_AbreBancoComTodasAsTabelas()
+        public async Task AbreBancoComTodasAsTabelas()
         {
             var conn = UtilLocal.GetConn();
             conn.Insert(new DicionariosLocal { idDic = "L1", nomeServidor = "l1", chaveStr = "1", valor = 2.5m });
@@ -33,7 +33,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task L2_LimparTabelasLocaisEsperaAsTabelasCaírem()
+        public async Task LimparTabelasLocaisEsperaAsTabelasCaírem()
         {
             var conn = await UtilLocal.GetConnAsync();
             await conn.InsertAsync(new ProdutosLocal { idProdutos = 1, nomeServidor = "l2" });
@@ -43,7 +43,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task L3_AcessoAtualGravadoELido()
+        public async Task AcessoAtualGravadoELido()
         {
             await UtilLocal.SetAcessoServidorDadoCurrentAsync(new ConfigPrincLocal { nomeServidor = "l3", enderecoServidor = "http://127.0.0.1:1/" });
             Assert.Equal("http://127.0.0.1:1/", (await UtilLocal.GetAcessoServidorDadoCurrentAsync()).enderecoServidor);
@@ -54,7 +54,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task L4_PDVGuardadoParaCadaServidor()
+        public async Task PDVGuardadoParaCadaServidor()
         {
             // The point of sale is stored as the app start data brings it.
             var inicio = await MobService.GetInicioAppMob();

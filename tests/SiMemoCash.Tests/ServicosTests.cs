@@ -16,7 +16,7 @@ using Xunit;
 namespace SiMemoCash.Tests
 {
     /// <summary>
-    /// One test a job of 002_SiDadosServ, through the services against the server stand-in.
+    /// The services of 002_SiDadosServ, called against the server stand-in.
     /// </summary>
     [Collection("Servidor")]
     public class ServicosTests
@@ -42,7 +42,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S1_LoginListaUsuariosEPermissoes()
+        public async Task LoginListaUsuariosEPermissoes()
         {
             var usuario = await LoginService.LoginAsync("admin", "1234");
             Assert.Equal("Administrador", usuario.perfis.Single().valor);
@@ -57,7 +57,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S2_Cliente()
+        public async Task Cliente()
         {
             Assert.True(await CadCliService.GetVerificarDado(2, "s2@exemplo.com"));
             var salvo = await CadCliService.PostCadCliGeralAsync(NovoCliente("s2@exemplo.com"));
@@ -75,7 +75,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S3_EnderecosDoCliente()
+        public async Task EnderecosDoCliente()
         {
             var cli = await CadCliService.PostCadCliGeralAsync(NovoCliente("s3@exemplo.com"));
             var end = await CadCliService.PostCadCliEndAsync(new CadCliEnd { idPessoa = cli.idPessoa, cep = "01001000", logradouro = "Praça da Sé", numero = "1", bairro = "Sé", cidade = "São Paulo", uf = "SP" });
@@ -91,13 +91,13 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S4_Cep()
+        public async Task ConsultaCep()
         {
             Assert.Equal("São Paulo", (await CepService.GetCep("01001000")).cidade);
         }
 
         [Fact]
-        public async Task S5_ProdutosPesquisaCodigoESimplificado()
+        public async Task ProdutosPesquisaCodigoESimplificado()
         {
             var lista = await CadProdService.GetProd("x-", take: 1, skip: 1, orderBy: 1);
             Assert.Equal(2, lista.totItens);
@@ -118,7 +118,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S6_Dicionarios()
+        public async Task Dicionarios()
         {
             var atendentes = await DicService.GetSinc("GetPessoaSinc", DateTime.MinValue, 0, 1);
             Assert.Equal("Ana", atendentes.Single().valor);
@@ -132,7 +132,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S7_InicioApp()
+        public async Task InicioApp()
         {
             var inicio = await MobService.GetInicioAppMob();
             Assert.Equal("Lanchonete Exemplo", inicio.nomeEmpresa);
@@ -141,7 +141,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S8_Orcamentos()
+        public async Task Orcamentos()
         {
             var salvo = await OrcamentosService.PostPreOrcaDadoAsync(NovaPreOrca());
             Assert.True(salvo.id > 0);
@@ -152,7 +152,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S9_ContaDaPessoa()
+        public async Task ContaDaPessoa()
         {
             var cli = await CadCliService.PostCadCliGeralAsync(NovoCliente("s9@exemplo.com"));
             await PreVendasService.PostPreOrcaDadoAsync(NovaPreOrca(cli.idPessoa));
@@ -163,7 +163,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S10_Mesas()
+        public async Task Mesas()
         {
             await servidor.GuardarEcf(7);
             var item = await PreVendasService.PostAddItemMesaDado(new ItemMesaDado { referencia = "S10", idProdutos = 1, quant = 2 });
@@ -189,7 +189,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S11_ImpressaoDaPreVenda()
+        public async Task ImpressaoDaPreVenda()
         {
             await servidor.GuardarEcf(0);
             var item = await PreVendasService.PostAddItemMesaDado(new ItemMesaDado { referencia = "S11", idProdutos = 2, quant = 3 });
@@ -206,7 +206,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S12_PreVendas()
+        public async Task PreVendas()
         {
             var salvo = await PreVendasService.PostPreOrcaDadoAsync(NovaPreOrca());
             var lido = await PreVendasService.GetPreVendaById(salvo.id);
@@ -215,7 +215,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S13_Vitrine()
+        public async Task Vitrine()
         {
             Assert.Equal("Suco de laranja", (await ProdVitrineService.GetProd("SUCO")).listaProdutos.Single().descricao);
             Assert.True(await ProdVitrineService.PostAddViewLikeAsync(4, 1));
@@ -227,7 +227,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S14_Memo()
+        public async Task Memo()
         {
             await servidor.GuardarEcf(0);
             Assert.False(await MemoCashService.GetMesaAberta("S14", "1"));
@@ -254,7 +254,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public async Task S15_ListaGenerica()
+        public async Task ListaGenerica()
         {
             await servidor.GuardarEcf(0);
             await PreVendasService.PostAddItemMesaDado(new ItemMesaDado { referencia = "S15", idProdutos = 1, quant = 1 });
@@ -267,7 +267,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public void S16_SessaoUsuarioAdministrador()
+        public void SessaoUsuarioAdministrador()
         {
             ConfigAcessoDados.ConfigPrincLocalCurrent.usuarioObj = JsonConvert.SerializeObject(new UsuarioLoginDado { usuario = "admin", perfis = new List<ChaveValorDado> { new ChaveValorDado { valor = "Administrador" } } });
             Assert.Equal("admin", UtilDadosServ.GetUsuarioCurrent().usuario);

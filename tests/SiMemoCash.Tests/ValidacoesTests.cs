@@ -18,7 +18,7 @@ namespace SiMemoCash.Tests
     public class ValidacoesTests
     {
         [Fact]
-        public void V1_ClienteEEndereco()
+        public void ClienteEEndereco()
         {
             var ficha = new CadCliGeral { docPessoa = 1234567890, nome = "Ana", email = "ana@exemplo.com", senha = "a", confSenha = "a" };
             Assert.Equal("", UtilCadCli.ValidarCadCliGeral(ficha));
@@ -31,7 +31,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public void V1_DigitosDeCpfECnpj()
+        public void DigitosDeCpfECnpj()
         {
             Assert.True(UtilCliServ.ValidaCPF("52998224725"));
             Assert.True(UtilCliServ.ValidaCPF(1234567890L.ToString()));
@@ -48,14 +48,14 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public void V2_ProdutoSimplificado()
+        public void ProdutoSimplificado()
         {
             Assert.Equal("Informe a descrição\n", UtilCadProd.ValidarCadProdSimplificado(new CadProdSimplificadoDado()));
             Assert.Equal("", UtilCadProd.ValidarCadProdSimplificado(new CadProdSimplificadoDado { descricao = "Pão" }));
         }
 
         [Fact]
-        public void V3_TotaisDescontoEValidacaoDaPreVenda()
+        public void TotaisDescontoEValidacaoDaPreVenda()
         {
             var item = new ItemPreOrcaDado { vUnit = 3.99m, quant = 2.5m, acrescimo = 0.50m, desconto = 1.00m };
             UtilPreOrca.AtualizarSubTotalItem(item);
@@ -82,7 +82,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public void V4_ItensDeMesaEDePreVenda()
+        public void ItensDeMesaEDePreVenda()
         {
             Assert.Equal("Informe o produto\nInforme a referência\n", UtilPreVenda.ValidarItemMesa(new ItemMesaDado()));
             Assert.Equal("", UtilPreVenda.ValidarItemMesa(new ItemMesaDado { idProdutos = 1, referencia = "1" }));
@@ -97,7 +97,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public void H1_Util()
+        public void TextosDocumentosEListas()
         {
             Assert.Equal("   ABC", Util.CentralizaTexto("ABC", 10));
             Assert.Equal("     ", Util.CentralizaTexto(null, 10));
@@ -117,7 +117,7 @@ namespace SiMemoCash.Tests
         }
 
         [Fact]
-        public void H2_ExcecoesLevamTituloMensagemECores()
+        public void ExcecoesLevamTituloMensagemECores()
         {
             var validacao = new MsgValidacaoException("AVISO", "m", 1);
             Assert.Equal(("AVISO", "m", "m", 1, "Black", "Yellow"), (validacao.titulo, validacao.msg, validacao.Message, validacao.tipo, validacao.corTexto, validacao.corFundo));
